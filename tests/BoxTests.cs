@@ -2,50 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using CB_Box.Box;
-using CB_Box.StandIn;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// BoxConnector against the stand-in server on a free loopback port. CB_BOX_URL is process-wide:
-    /// every test class that sets it belongs to this collection.
-    /// </summary>
-    [Collection("CB_BOX_URL")]
-    public sealed class BoxTests : IDisposable
+    /// <summary>BoxConnector against the stand-in server.</summary>
+    public sealed class BoxTests : ServerTest
     {
-        const string Login = "user@example.com", Password = "secret";
-        readonly string m_Data = Path.Combine(Path.GetTempPath(), "BoxTests-" + Guid.NewGuid().ToString("N"));
-        readonly string m_Job = "BoxTests " + Guid.NewGuid().ToString("N");
-        readonly ConnectionSettings m_Settings = new ConnectionSettings { Timeout = 10 };
-        readonly StandInServer m_Server;
-
-        public BoxTests()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            m_Server = new StandInServer(port, m_Data, Login, Password);
-            Environment.SetEnvironmentVariable("CB_BOX_URL", m_Server.BaseUrl);
-        }
-
-        public void Dispose()
-        {
-            m_Settings.SaveTokens(m_Job, string.Empty, string.Empty);
-            m_Server.Dispose();
-            Directory.Delete(m_Data, true);
-        }
-
         BoxConnector Connect()
         {
-            string[] tokens = BoxConnector.SignIn(Login, Password, 10);
-            m_Settings.SaveTokens(m_Job, tokens[0], tokens[1]);
+            StoreTokens();
             var box = new BoxConnector();
             box.Open(string.Empty, m_Job, m_Settings, false);
             return box;
@@ -96,8 +64,7 @@ namespace Tests
             Assert.Equal("All Files/Scans", scans.Path);
             Assert.Equal("All Files/Scans/Batch001", Assert.Single(box.GetFolders(scans)).Path);
 
-            var state = JsonConvert.DeserializeObject<JObject>(File.ReadAllText(Path.Combine(m_Data, "state.json")), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
-            JProperty file = ((JObject)state["items"]).Properties().Single(p => (string)p.Value["path"] == dest);
+            JProperty file = Items.Properties().Single(p => (string)p.Value["path"] == dest);
             Assert.Equal("First invoice", (string)file.Value["description"]);
             JToken metadata = file.Value["metadata"]["invoice"];
             Assert.Equal("ACME", (string)metadata["vendor"]);

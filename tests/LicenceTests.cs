@@ -1,8 +1,4 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using CB_Box.StandIn;
 using CB_Box_3._3;
 using GALRANIA.Common;
 using Kofax.Eclipse.Base;
@@ -10,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class LicenceTests
+    public class LicenceTests : ServerTest
     {
         class Doc : IDocument
         {
@@ -69,31 +65,14 @@ namespace Tests
         [Fact]
         public void StandInRefusesActivation()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            string dataDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dataDir);
-            try
-            {
-                using (var server = new StandInServer(port, dataDir, "login", "password"))
-                {
-                    NewConnector();
-                    Environment.SetEnvironmentVariable("CB_ACTIVATION_URL", null);
-                    Assert.Throws<Exception>(() => ActivationDialog.Request("CODE-1234"));
-                    Environment.SetEnvironmentVariable("CB_ACTIVATION_URL", server.BaseUrl + "/activate");
-                    var answer = ActivationDialog.Request("CODE-1234");
-                    Assert.False(answer.Activated);
-                    Assert.NotEqual("", answer.Message);
-                    Assert.False(ExportConnectorSettings.Instance.CheckActivated());
-                    Assert.False(ExportConnectorSettings.Instance.IsActivated);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dataDir, true);
-            }
+            NewConnector();
+            var answer = ActivationDialog.Request("CODE-1234");
+            Assert.False(answer.Activated);
+            Assert.Equal("This activation code is not valid.", answer.Message);
+            Assert.False(ExportConnectorSettings.Instance.CheckActivated());
+            Assert.False(ExportConnectorSettings.Instance.IsActivated);
+            Environment.SetEnvironmentVariable("CB_ACTIVATION_URL", null);
+            Assert.Throws<Exception>(() => ActivationDialog.Request("CODE-1234"));
         }
     }
 }
