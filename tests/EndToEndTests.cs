@@ -107,9 +107,13 @@ namespace Tests
                 Form setup = Shown(f => f is SetupDialog && f.Opacity > 0);
                 Assert.EndsWith(" - Demonstration mode", setup.Text);
 
-                Click(setup, "btnOK");
-                Assert.Equal("Please Browse to select a destination folder.", Message(out Form message));
-                message.Invoke((Action)message.Close);
+                void Refused(string message)
+                {
+                    Click(setup, "btnOK");
+                    Assert.Equal(message, Message(out Form box));
+                    box.Invoke((Action)box.Close);
+                }
+                Refused("Please Browse to select a destination folder.");
 
                 Click(setup, "btnFolder");
                 Form browse = Shown(f => f is BrowseFolderDialog);
@@ -119,6 +123,18 @@ namespace Tests
                 browse.Invoke((Action)(() => tree.FocusedNode = scans));
                 Click(browse, "btnOK");
                 Assert.Equal("All Files/Scans", Wait(() => (string)setup.Invoke((Func<string>)(() => Find(setup, "txtFolder").Text)) is string folder && folder.Length > 0 ? folder : null));
+
+                // Browsing again starts on the chosen folder.
+                Click(setup, "btnFolder");
+                browse = Shown(f => f is BrowseFolderDialog);
+                tree = (TreeList)Find(browse, "lstFolders");
+                Assert.Equal("Scans", Wait(() => (string)browse.Invoke((Func<string>)(() => (tree.FocusedNode?.Tag as Folder)?.Name))));
+                Click(browse, "btnCancel");
+
+                string pattern = (string)setup.Invoke((Func<string>)(() => Find(setup, "txtFileName").Text));
+                setup.Invoke((Action)(() => Find(setup, "txtFileName").Text = "<Batch name><Unknown>"));
+                Refused("Invalid File name.");
+                setup.Invoke((Action)(() => Find(setup, "txtFileName").Text = pattern));
 
                 setup.Invoke((Action)(() =>
                 {
