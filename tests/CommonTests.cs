@@ -5,7 +5,7 @@ using GALRANIA.Common;
 using Kofax.Eclipse.Base;
 using Xunit;
 
-namespace CB_Box.Tests
+namespace Tests
 {
     public class CommonTests
     {
