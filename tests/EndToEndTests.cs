@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using CB_Box.Box;
 using CB_Box.Example;
+using CB_Box.StandIn;
 using CB_Box_3._3;
 using CB_Box_3._3.Dialogs;
 using DevExpress.XtraEditors;
@@ -89,6 +90,45 @@ namespace Tests
             return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
         }
 
+        Exception m_SetupError;
+
+        Thread StartSetup(string file)
+        {
+            var ui = new Thread(() => { try { Program.Setup(new ExportConnector(), file, NewJob()); } catch (Exception ex) { m_SetupError = ex; } });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            return ui;
+        }
+
+        [Fact]
+        public void SetupDialogClosesWhenBoxCannotBeReached()
+        {
+            // The stored tokens can't be refreshed, and after the sign-in Box is gone again.
+            m_Server.Dispose();
+            Thread ui = StartSetup(Path.Combine(m_Data, "setup.settings"));
+            try
+            {
+                Form signIn = Shown(f => f is SignInDialog);
+                signIn.Invoke((Action)(() =>
+                {
+                    var fields = signIn.Controls.OfType<TextBox>().ToArray();
+                    fields[0].Text = Login;
+                    fields[1].Text = Password;
+                    using (new StandInServer(new Uri(m_Server.BaseUrl).Port, m_Data, Login, Password))
+                        ((Button)signIn.AcceptButton).PerformClick();
+                }));
+                Assert.NotEmpty(Message(out Form box));
+                box.Invoke((Action)box.Close);
+                Assert.True(ui.Join(30000));
+            }
+            finally
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    form.BeginInvoke((Action)form.Close);
+            }
+            Assert.Null(m_SetupError);
+        }
+
         [Fact]
         public void SetupDialogKeepsWhatWasChosen()
         {
@@ -98,14 +138,11 @@ namespace Tests
             box.Close();
 
             string file = Path.Combine(m_Data, "setup.settings");
-            Exception error = null;
-            var ui = new Thread(() => { try { Program.Setup(new ExportConnector(), file, NewJob()); } catch (Exception ex) { error = ex; } });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            Thread ui = StartSetup(file);
             try
             {
                 Form setup = Shown(f => f is SetupDialog && f.Opacity > 0);
-                Assert.EndsWith(" - Demonstration mode", setup.Text);
+                Assert.EndsWith(" - Demonstration mode", (string)setup.Invoke((Func<string>)(() => setup.Text)));
 
                 void Refused(string message)
                 {
@@ -151,7 +188,7 @@ namespace Tests
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                     form.BeginInvoke((Action)form.Close);
             }
-            Assert.Null(error);
+            Assert.Null(m_SetupError);
 
             using (var r = new Deserializer(File.OpenRead(file)))
             {

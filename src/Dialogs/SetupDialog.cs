@@ -237,9 +237,17 @@ namespace CB_Box_3._3.Dialogs
             catch (Exception)
             {
                 // Clearing the stored tokens forces the retry to start a fresh sign-in. If this
-                // second Connect also throws, nothing catches it here.
+                // second Connect also throws, the error is shown and the dialog closes below.
                 m_ConnectionSettings.SaveTokens(m_JobName, string.Empty, string.Empty);
-                Connect();
+                try
+                {
+                    Connect();
+                }
+                catch (Exception ex)
+                {
+                    // The caption is still the designer's format here.
+                    XtraMessageBox.Show(ex.Message, string.Format(Text, GALRANIA.Common.Utilities.GetAssemblyVersion(this.GetType()), string.Empty));
+                }
             }
             // A failed connection closes the dialog instead of showing an empty form. Moving it
             // off-screen first keeps a brief flash from appearing.
@@ -357,11 +365,13 @@ namespace CB_Box_3._3.Dialogs
 
         private void btnFolder_Click(object sender, EventArgs e)
         {
-            BrowseFolderDialog dlg = new BrowseFolderDialog(m_Box);
-            dlg.Folder = txtFolder.Text;
-            if (DialogResult.OK == dlg.ShowDialog())
+            using (BrowseFolderDialog dlg = new BrowseFolderDialog(m_Box))
             {
-                txtFolder.Text = dlg.Folder;
+                dlg.Folder = txtFolder.Text;
+                if (DialogResult.OK == dlg.ShowDialog())
+                {
+                    txtFolder.Text = dlg.Folder;
+                }
             }
         }
 
